@@ -1,0 +1,10 @@
+using UnityEngine;
+using Sirenix.OdinInspector;
+
+
+/// <summary>
+/// Holds no members or behaviour.
+/// </summary>
+public class PlayerSelectionController : MonoBehaviour {
+
+}
