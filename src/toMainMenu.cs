@@ -13,7 +13,7 @@ public class toMainMenu : MonoBehaviour {
 		// GetKeyDown is true only on the press frame, so the scene loads once.
 		if(Input.GetKeyDown(KeyCode.Escape)){
 
-            Application.LoadLevel("BPK_MainMenu");
+            Application.LoadLevel(Scenes.MainMenu.ToString());
 
         }
 

@@ -1,0 +1,9 @@
+/// <summary>
+/// State of the round being played.
+/// </summary>
+public enum GameState {
+    None,
+    GamePaused,
+    GameWin,
+    GameLoose
+}

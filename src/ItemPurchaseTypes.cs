@@ -1,0 +1,9 @@
+/// <summary>
+/// How a skin is unlocked.
+/// </summary>
+public enum ItemPurchaseTypes {
+    None,
+    LevelBased,
+    VirtualItem,
+    CurrencyItem
+}
