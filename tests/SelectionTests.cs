@@ -56,6 +56,7 @@ public class SelectionTests : GameTest {
         selection.BackButton();
         Engine.Run(1.5f);
         Assert.Equal("MainMenu", Engine.ActiveScene);
+        Assert.Single(Log, "Music: MenusMusic (loop)");
         SaveData.Instance = null;
         GameManager.Instance.InitializeGame();
         Assert.Equal(1, SaveData.Instance.FrameNo);
