@@ -32,7 +32,7 @@ namespace VoxelBusters.NativePlugins {
         }
 
         public void ShowAlertDialogWithSingleButton(string title, string message, string button, AlertDialogCompletion onCompletion) {
-            Debug.Log("Alert: " + title + " -" + message);
+            Debug.Log("Alert: " + title + ": " + message.Trim());
             onCompletion?.Invoke(button);
         }
     }
