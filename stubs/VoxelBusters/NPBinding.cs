@@ -28,6 +28,7 @@ namespace VoxelBusters.NativePlugins {
     }
 
     public class UIBinding {
+        // Anchors a popover on a tablet; this host shows no popover, so there is nothing to anchor.
         public void SetPopoverPointAtLastTouchPosition() {
         }
 
