@@ -10,12 +10,11 @@ namespace UnityEngine {
     }
 
     public class Rigidbody : Component {
-        public float mass { get; set; } = 1f;
         public Vector3 velocity { get; set; }
 
-        /// <summary>Applies the force as one impulse.</summary>
+        /// <summary>Applies the force as one impulse on a body of mass 1.</summary>
         public void AddForce(Vector3 force) {
-            velocity += force / mass;
+            velocity += force;
         }
     }
 

@@ -13,12 +13,13 @@ namespace UnityEngine {
         private static readonly List<KeyValuePair<Object, float>> destroyLater = new List<KeyValuePair<Object, float>>();
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static int frameCount;
-        internal static string activeScene = "";
         private static string pendingScene;
         // While a scene's builder runs, nothing wakes: the fields are not set yet.
         private static bool building;
 
         public static bool QuitRequested { get; internal set; }
+
+        public static string ActiveScene { get; private set; } = "";
 
         public static void RegisterScene(string name, Action build) {
             scenes[name] = build;
@@ -99,10 +100,6 @@ namespace UnityEngine {
             return objects.Where(o => o.Live).SelectMany(o => o.components.OfType<T>()).Where(c => c != null).ToList();
         }
 
-        public static string ActiveScene {
-            get { return activeScene; }
-        }
-
         internal static void RequestLoad(string name) {
             pendingScene = name;
         }
@@ -113,7 +110,7 @@ namespace UnityEngine {
             foreach (GameObject o in objects.Where(o => o.transform.parent == null && !o.kept).ToList()) {
                 Destroy(o);
             }
-            activeScene = name;
+            ActiveScene = name;
             Debug.Log("Scene loaded: " + name);
             building = true;
             scenes[name]();
@@ -137,16 +134,11 @@ namespace UnityEngine {
         }
 
         internal static void Wake(GameObject root) {
-            if (building) {
-                return;
-            }
             foreach (MonoBehaviour b in root.components.OfType<MonoBehaviour>().ToList()) {
                 Wake(b);
             }
             foreach (Transform child in root.transform.children.ToList()) {
-                if (child.gameObject.Live) {
-                    Wake(child.gameObject);
-                }
+                Wake(child.gameObject);
             }
         }
 
@@ -162,7 +154,6 @@ namespace UnityEngine {
                 Call(b, "OnEnable", null);
             }
         }
-
 
         internal static void Sleep(GameObject root, bool destroying) {
             foreach (Transform child in root.transform.children.ToList()) {
@@ -209,7 +200,7 @@ namespace UnityEngine {
         }
 
         /// <summary>Calls a script's method by name, public or not, as the engine does.</summary>
-        public static bool Call(MonoBehaviour b, string method, object argument) {
+        internal static void Call(MonoBehaviour b, string method, object argument) {
             for (Type t = b.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
                 MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));
@@ -219,10 +210,9 @@ namespace UnityEngine {
                     } catch (TargetInvocationException e) {
                         System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                     }
-                    return true;
+                    return;
                 }
             }
-            return false;
         }
     }
 }

@@ -23,10 +23,6 @@ namespace UnityEngine {
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o) {
-            return o != null;
-        }
-
         public static void Destroy(Object obj) {
             Engine.Destroy(obj);
         }
@@ -46,9 +42,7 @@ namespace UnityEngine {
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             copy.transform.SetParent(parent);
-            if (copy.Live) {
-                Engine.Wake(copy);
-            }
+            Engine.Wake(copy);
             return copy;
         }
 
@@ -72,27 +66,12 @@ namespace UnityEngine {
         public static T FindObjectOfType<T>() where T : Component {
             return Engine.Active<T>().FirstOrDefault();
         }
-
-        public override bool Equals(object other) {
-            return base.Equals(other);
-        }
-
-        public override int GetHashCode() {
-            return base.GetHashCode();
-        }
-
-        public override string ToString() {
-            return name;
-        }
     }
 
     public sealed class GameObject : Object {
         internal readonly List<Component> components = new List<Component>();
         internal bool prefab;
         internal bool kept;
-
-        public GameObject() : this("New Game Object") {
-        }
 
         public GameObject(string name) {
             this.name = name;
@@ -214,7 +193,6 @@ namespace UnityEngine {
 
         public Quaternion localRotation {
             get { return parent == null ? rotation : Quaternion.Inverse(parent.rotation) * rotation; }
-            set { rotation = parent == null ? value : parent.rotation * value; }
         }
 
         public Vector3 localScale { get; set; } = Vector3.one;

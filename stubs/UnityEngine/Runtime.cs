@@ -15,7 +15,6 @@ namespace UnityEngine {
     }
 
     public enum KeyCode {
-        None,
         R,
         Escape,
         RightControl
@@ -39,8 +38,7 @@ namespace UnityEngine {
 
     public enum RuntimePlatform {
         LinuxPlayer,
-        Android,
-        IPhonePlayer
+        Android
     }
 
     public enum LogType {
