@@ -621,6 +621,7 @@ public class GameHandler : MonoBehaviour
         {
             _levelReward = currentlvl * 10;
         }
+        SaveData.Instance.Coins = SaveData.Instance.Coins + _levelReward;
         Reward.text = _levelReward.ToString();
         LevelRewardPanel.SetActive(true);
 

@@ -74,7 +74,7 @@ public class GamePlayTests : GameTest {
         Assert.Equal(GameState.GameWin, GameManager.Instance.CurrentGameState);
         SaveData.Instance = null;
         GameManager.Instance.InitializeGame();
-        Assert.Equal(2, SaveData.Instance.Level);
+        Assert.Equal((2, int.Parse(reward)), (SaveData.Instance.Level, SaveData.Instance.Coins));
     }
 
     [Fact]
