@@ -80,7 +80,8 @@ public class MenuTests : GameTest {
         menu.OpenSettingsScreen();
         Assert.True(settings.activeSelf);
         menu.CloseSettingsScreen();
-        menu.OpenExitScreen();
+        Engine.PressKey(KeyCode.Escape);
+        Engine.Frame();
         Assert.True(exit.activeSelf);
         menu.CloseExitScreen();
         Assert.False(settings.activeSelf || exit.activeSelf);

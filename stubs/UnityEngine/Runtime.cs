@@ -37,7 +37,6 @@ namespace UnityEngine {
     }
 
     public enum RuntimePlatform {
-        LinuxPlayer,
         Android
     }
 
@@ -52,7 +51,8 @@ namespace UnityEngine {
 
         public static int targetFrameRate { get; set; }
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        /// <summary>The platform the game is built for.</summary>
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
         public static string productName { get; internal set; } = "Game";
 
