@@ -9,7 +9,14 @@ using UnityEngine.UI;
 /// sound are blank placeholders that carry names only.
 /// </summary>
 public static class GameScenes {
+    // The frame and rim materials are assets: every PlayerSelection build gets the same two, so a
+    // skin put on them stays for the run. Register makes them anew for each run.
+    private static Material frameMaterial;
+    private static Material rimMaterial;
+
     public static void Register() {
+        frameMaterial = new Material { name = "FrameMaterial", mainTexture = new Texture2D { name = "Red Frame" } };
+        rimMaterial = new Material { name = "RimMaterial", mainTexture = new Texture2D { name = "Plain Rim" } };
         Engine.RegisterScene(Scenes.SplashScreen.ToString(), SplashScreen);
         Engine.RegisterScene(Scenes.MainMenu.ToString(), MainMenu);
         Engine.RegisterScene(Scenes.PlayerSelection.ToString(), PlayerSelection);
@@ -54,8 +61,8 @@ public static class GameScenes {
         };
         GDK_PlayerSelection selection = Add<GDK_PlayerSelection>(Make("PlayerSelection"),
             "PreviousScene", Scenes.MainMenu, "SelectionUI", ui, "Players", skins);
-        selection._frameMat = new Material { name = "FrameMaterial", mainTexture = skins[0].Texture.texture };
-        selection._rimMat = new Material { name = "RimMaterial", mainTexture = new Texture2D { name = "Plain Rim" } };
+        selection._frameMat = frameMaterial;
+        selection._rimMat = rimMaterial;
         selection._TempframeMat = new Material { name = "TempFrameMaterial", mainTexture = selection._frameMat.mainTexture };
         selection._TemprimMat = new Material { name = "TempRimMaterial", mainTexture = selection._rimMat.mainTexture };
     }

@@ -12,16 +12,14 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from an empty world and its own save folder, and loads scenes as the game does.
+/// Each test starts as a new run: an empty world, its own save folder and the scenes' assets made
+/// anew. It loads scenes as the game does.
 /// </summary>
 public abstract class GameTest : IDisposable {
     protected readonly List<string> Log = new List<string>();
 
-    static GameTest() {
-        GameScenes.Register();
-    }
-
     protected GameTest() {
+        GameScenes.Register();
         Engine.Reset();
         Engine.SetApplication("Bike Trial", Path.Combine(Path.GetTempPath(), "bike-trial-tests", Guid.NewGuid().ToString("N")));
         SaveData.Instance = null;
