@@ -13,8 +13,10 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program {
     public static void Main() {
-        // A new save folder and a fixed seed, so that a session plays the same each time.
-        Engine.SetApplication("Bike Trial", Path.Combine(Path.GetTempPath(), "bike-trial-" + Guid.NewGuid().ToString("N")));
+        // One save folder for every run, as on a device, so progress stays; a fixed seed, so that a
+        // new game plays the same each time.
+        string product = "Bike Trial";
+        Engine.SetApplication(product, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), product));
         Engine.Seed(3);
         GameScenes.Register();
         SceneManager.LoadScene(Scenes.SplashScreen.ToString());
@@ -36,7 +38,10 @@ public static class Program {
         string argument = words.Length > 1 ? words[1] : null;
         switch (words[0]) {
             case "wait":
-                Engine.Run(float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds) ? seconds : 0f);
+                Engine.Run(Number(argument));
+                break;
+            case "tilt":
+                Engine.Tilt(new Vector3(Number(argument), 0f, 0f));
                 break;
             case "key":
                 if (Enum.TryParse(argument, out KeyCode key)) {
@@ -63,6 +68,11 @@ public static class Program {
                 foreach (GDK_PlayerSelection selection in Engine.Active<GDK_PlayerSelection>()) {
                     Console.WriteLine("  Bike preview: frame " + selection._frameMat.mainTexture.name + ", rim " + selection._rimMat.mainTexture.name);
                 }
+                // What the bike's physics is given.
+                foreach (controlHub hub in Engine.Active<controlHub>()) {
+                    Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  Bike: steering {0}, throttle {1}, brake {2}, restart {3}, full restart {4}",
+                        hub.Horizontal, hub.Vertical, OnOff(hub.rearBrakeOn), OnOff(hub.restartBike), OnOff(hub.fullRestartBike)));
+                }
                 foreach (Image image in Engine.Active<Image>().Where(i => i.color.a > 0f)) {
                     Console.WriteLine("  " + image.name + " filled " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
                 }
@@ -71,6 +81,14 @@ public static class Program {
                 Tap(words[0], argument);
                 break;
         }
+    }
+
+    private static float Number(string text) {
+        return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float number) ? number : 0f;
+    }
+
+    private static string OnOff(bool on) {
+        return on ? "on" : "off";
     }
 
     /// <summary>
