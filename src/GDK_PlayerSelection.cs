@@ -226,8 +226,8 @@ public class GDK_PlayerSelection : MonoBehaviour {
             }
 
             // The runtime unlocked flag is re-synced from the save on every call, including after
-            // each purchase.
-            Players[i].unlocked = SaveData.Instance.isPlayerUnlocked[i];
+            // each purchase. A level-based item is unlocked once the saved level reaches its own.
+            Players[i].unlocked = SaveData.Instance.isPlayerUnlocked[i] || (Players[i].LevelBasedUnlock() && SaveData.Instance.Level >= Players[i].LevelRequired);
             Players[i].PlayerObject.GetComponent<Image>().sprite = Players[i].Texture;
             if (Players[i].unlocked)
                 Players[i].PriceObject.SetActive(false);

@@ -62,11 +62,14 @@ public class SelectionTests : GameTest {
         Assert.Equal(1, SaveData.Instance.FrameNo);
     }
 
-    [Fact]
-    public void LevelBasedSkinStaysLockedBelowItsLevel() {
-        GDK_PlayerSelection selection = Open(500, 2);
+    [Theory]
+    [InlineData(2, "Plain Rim")]
+    [InlineData(3, "Neon Rim")]
+    public void LevelBasedSkinStaysLockedBelowItsLevelAndIsPutOnFromIt(int level, string rim) {
+        GDK_PlayerSelection selection = Open(500, level);
+        Assert.Equal(level < 3, Skins(selection)[4].PriceObject.activeSelf);
         selection.SelectThis(4);
-        Assert.Equal("Plain Rim", selection._rimMat.mainTexture.name);
+        Assert.Equal(rim, selection._rimMat.mainTexture.name);
         Assert.False(SaveData.Instance.isPlayerUnlocked[4]);
         Assert.Equal(500, SaveData.Instance.Coins);
     }
