@@ -105,9 +105,10 @@ public static class GameScenes {
         hub.canJump = true;
         GameObject rider = Make("Rider", bike.transform);
         rider.transform.position = new Vector3(0, 2, 0);
-        GameObject helmet = Make("Helmet", rider.transform);
+        GameObject helmetMount = Make("HelmetMount", rider.transform);
+        GameObject helmet = Make("Helmet", helmetMount.transform);
         helmet.AddComponent<BoxCollider>();
-        helmet.AddComponent<childscript>().Parent = helmet;
+        helmet.AddComponent<childscript>().Parent = helmetMount;
         Transform axle = Make("RearAxle", bike.transform).transform;
         axle.position = new Vector3(0, 0.5f, -1);
         Transform swingarm = Make("Swingarm", bike.transform).transform;

@@ -25,7 +25,7 @@ public class childscript : MonoBehaviour {
         }
 
         dead = true;
-        Parent.transform.SetParent(null);       //dettaches child from the parent object making it independent
+        transform.SetParent(null);              //dettaches child from the parent object making it independent
         gameObject.AddComponent<Rigidbody>();   //adds a rigidbody component returning the child to original
         Destroy(Parent, 5f);                    //destroys the Parent object after 5 seconds
     }

@@ -241,12 +241,12 @@ public class GamePlayTests : GameTest {
         Assert.True(loop.nextCol.enabled);
         Assert.False(loop.previousCol.enabled || loop.GetComponent<BoxCollider>().enabled);
 
-        GameObject helmet = Find<childscript>().gameObject;
+        childscript helmet = Find<childscript>();
         Touch("Obstacle");
         Assert.Null(helmet.transform.parent);
         Assert.NotNull(helmet.GetComponent<Rigidbody>());
         Engine.Run(5.1f);
-        Assert.True(helmet == null);
+        Assert.True(helmet.Parent == null && helmet != null);
 
         Engine.PressKey(KeyCode.Escape);
         Engine.Run(0.1f);
