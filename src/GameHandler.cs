@@ -101,8 +101,9 @@ public class GameHandler : MonoBehaviour
 
 
     /// <summary>
-    /// Setting revive before the ad keeps Retry from closing the revive panel while the ad plays;
-    /// stopping coroutines halts a pending game-over sequence.
+    /// Setting revive before the ad keeps the next Retry tick, which on Android comes once the ad
+    /// has closed, from closing the revive panel; stopping coroutines halts a pending game-over
+    /// sequence.
     /// </summary>
     public void ShowRewardedVideo()
     {
@@ -558,7 +559,8 @@ public class GameHandler : MonoBehaviour
 
     void Retry()
     {
-        // Six one-second ticks close the offer unless the ad has been started.
+        // Six one-second ticks close the offer. A started ad holds it for one more tick, so an ad
+        // closed without its reward lets the offer lapse.
         if (retryCounter >= 6 && !revive)
         {
             CancelInvoke();
@@ -568,6 +570,7 @@ public class GameHandler : MonoBehaviour
         }
         else
         {
+            revive = false;
             retryCounter++;
             ReviveFiller.fillAmount = retryCounter / 6f;
         }

@@ -102,9 +102,10 @@ public class GamePlayTests : GameTest {
     }
 
     [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void CrashOffersARevivedWhileAVideoIsLoadedThenShowsGameOver(bool videoLoaded) {
+    [InlineData(true, false)]
+    [InlineData(false, false)]
+    [InlineData(true, true)]
+    public void CrashOffersARevivedWhileAVideoIsLoadedThenShowsGameOver(bool videoLoaded, bool videoNotWatched) {
         BrireLio.EasyMonetizer.EasyMonetizer.Instance.RewardedVideoLoaded = videoLoaded;
         GameHandler game = Play();
         game.ctrlhub.crashed = true;
@@ -112,6 +113,10 @@ public class GamePlayTests : GameTest {
         Assert.False(game.ctrlhub.crashed);
         Assert.Contains("Sound: LevelFailed", Log);
         Assert.Equal(videoLoaded, game.SecondTryPanel.activeSelf);
+        if (videoNotWatched) {
+            BrireLio.EasyMonetizer.EasyMonetizer.Instance.RewardedVideoLoaded = false;
+            game.ShowRewardedVideo();
+        }
         Engine.Run(videoLoaded ? 6f : 0.5f);
         Assert.False(game.GameOverPanel.activeSelf);
         Engine.Run(2f);
