@@ -116,7 +116,7 @@ public class GDK_MainMenu : MonoBehaviour {
     private void Update() {
         // On Android the hardware back button arrives as KeyCode.Escape.
         if (Application.platform == RuntimePlatform.Android) {
-            if (Input.GetKey(KeyCode.Escape)) {
+            if (Input.GetKeyDown(KeyCode.Escape)) {
                 OpenExitScreen();
             }
         }
