@@ -689,8 +689,8 @@ public class GameHandler : MonoBehaviour
     /// </summary>
     void GameTimer()
     {
-        if (!GameManager.Instance.CurrentGameState.Equals(GameState.GamePaused) ||
-            !GameManager.Instance.CurrentGameState.Equals(GameState.GamePaused) ||
+        if (!GameManager.Instance.CurrentGameState.Equals(GameState.GamePaused) &&
+            !GameManager.Instance.CurrentGameState.Equals(GameState.GamePaused) &&
             !GameManager.Instance.CurrentGameState.Equals(GameState.GameLoose))
         {
             // Time stops decreasing once the game is lost.
