@@ -628,9 +628,8 @@ public class GameHandler : MonoBehaviour
         Reward.text = _levelReward.ToString();
         LevelRewardPanel.SetActive(true);
 
-        // Shows the remaining-time fields last set by GameTimer, not the elapsed time worked out
-        // above.
-        string currentTime = string.Format("{0:00}:{1:00}", minutes, seconds);
+        // Shows the elapsed time worked out above.
+        string currentTime = string.Format("{0:00}:{1:00}", min, sec);
         CompletionTime.text = currentTime;
         GameManager.Instance.CurrentGameState = GameState.GameWin;
         GameFinishPanel.SetActive(true);
