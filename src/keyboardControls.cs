@@ -58,10 +58,11 @@ public class keyboardControls : MonoBehaviour {
             {
 
                 // The ez latch makes CallLevelOver fire only once per scene.
-                if (ez == true) return;
-
-                CallLevelOver();
-                ez = true;
+                if (ez == false)
+                {
+                    CallLevelOver();
+                    ez = true;
+                }
 
             }
 
