@@ -14,7 +14,7 @@ public class keyboardControls : MonoBehaviour {
     public Animator anim;
 
     float time;
-    bool ez;
+    bool levelOverCalled;
     
 
     // Use this for initialization
@@ -57,11 +57,11 @@ public class keyboardControls : MonoBehaviour {
             if(time >= 4f)
             {
 
-                // The ez latch makes CallLevelOver fire only once per scene.
-                if (ez == false)
+                // The levelOverCalled latch makes CallLevelOver fire only once per scene.
+                if (levelOverCalled == false)
                 {
                     CallLevelOver();
-                    ez = true;
+                    levelOverCalled = true;
                 }
 
             }
