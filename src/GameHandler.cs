@@ -284,7 +284,7 @@ public class GameHandler : MonoBehaviour
                 // When intervals is 1 both branches run, so the same slot gets two platforms.
                 if (i == 0)
                 {
-                    GameObject CurrentPlatform = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                    Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                 }
                 if (i == (intervals - 1))
                 {
@@ -327,27 +327,27 @@ public class GameHandler : MonoBehaviour
                             case 0:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 1:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform2 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 2:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform3 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 3:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform4 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 4:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform5 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                         }                        
                         // Hurdle indices 0 to 8 are drawn, so the hurdles array needs at least
@@ -364,27 +364,27 @@ public class GameHandler : MonoBehaviour
                             case 0:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform6 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 1:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform7 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 2:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform8 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 3:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform9 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 4:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform10 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                         }
 
@@ -410,27 +410,27 @@ public class GameHandler : MonoBehaviour
                             case 0:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform11 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 1:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform12 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 2:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform13 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 3:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform14 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 4:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform15 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                         }
                         Instantiate(hurdles[Random.Range(0, 9)], new Vector3(0, spawnpoint.y, Random.Range(spawnpoint.z - deviation + 2, spawnpoint.z + 15)), Quaternion.identity, platformAndObstacles);
@@ -447,29 +447,29 @@ public class GameHandler : MonoBehaviour
                                 // Type 3 may rise at most 0.25 above the previous platform, rather
                                 // than 1.
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 0.25f), (i * Gap + deviation));
-                                GameObject CurrentPlatform16 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 1:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 0.25f), (i * Gap + deviation));
-                                GameObject CurrentPlatform17 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 2:
                                 // After a type 2 platform, type 3 keeps the same height with a
                                 // fixed offset of 1.
                                 deviation = 1;
                                 spawnpoint = new Vector3(0, spawnpoint.y, (i * Gap + deviation));
-                                GameObject CurrentPlatform18 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 3:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 0.25f), (i * Gap + deviation));
-                                GameObject CurrentPlatform19 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 4:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 0.25f), (i * Gap + deviation));
-                                GameObject CurrentPlatform20 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                         }
                         // This hurdle starts at least 6 units into the platform.
@@ -485,27 +485,27 @@ public class GameHandler : MonoBehaviour
                             case 0:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform21 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 1:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform22 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 2:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform23 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 3:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform24 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                             case 4:
                                 deviation = Random.Range(-1, 1);
                                 spawnpoint = new Vector3(0, Random.Range(spawnpoint.y - 1, spawnpoint.y + 1), (i * Gap + deviation));
-                                GameObject CurrentPlatform25 = Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
+                                Instantiate(platform[random_platform], spawnpoint, Quaternion.identity, platformAndObstacles);
                                 break;
                         }
 
