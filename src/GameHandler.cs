@@ -610,8 +610,7 @@ public class GameHandler : MonoBehaviour
 
         yield return new WaitForSeconds(time);
         // Elapsed time is start time minus time left, e.g. 80 - 35 = 45 seconds.
-        CompletedTime = LevelTime;
-        CompletedTime = startedtime - CompletedTime;
+        CompletedTime = startedtime - LevelTime;
         int min = (int)(CompletedTime / 60);
         int sec = (int)(CompletedTime % 60);
 
