@@ -251,7 +251,7 @@ public class GameHandler : MonoBehaviour
         float deviation = 0;
 
 
-        Vector3 spawnpoint = new Vector3(0, 0, 0);
+        Vector3 spawnpoint = Vector3.zero;
 
 
         //Map length settings
@@ -590,7 +590,7 @@ public class GameHandler : MonoBehaviour
         GameManager.Instance.CurrentGameState = GameState.None;
         // lastplatform must be set, from the inspector or a raycast hit, before a revive.
         _player.transform.position = new Vector3(lastplatform.transform.position.x, lastplatform.transform.position.y+1, lastplatform.transform.position.z+1);
-        _player.transform.rotation = Quaternion.Euler(0,0,0);
+        _player.transform.rotation = Quaternion.identity;
         Time.timeScale = 1;
         SecondTryAvailable = false;
         SecondTryPanel.SetActive(false);
