@@ -94,7 +94,7 @@ public class GameHandler : MonoBehaviour
     [SerializeField] int intervals;                      
 
     int retryCounter;
-    IEnumerator co;
+    IEnumerator gameOverRoutine;
 
 
 
@@ -540,7 +540,7 @@ public class GameHandler : MonoBehaviour
 
         // The game-over coroutine is made now but started only once the revive offer lapses or is
         // not available.
-        co = WaitOver(1f);
+        gameOverRoutine = WaitOver(1f);
         retryCounter = 0;
 
         // A revive is offered only once per level and only when a rewarded ad is ready.
@@ -552,7 +552,7 @@ public class GameHandler : MonoBehaviour
         else
         {
             SecondTryPanel.SetActive(false);
-            StartCoroutine(co);
+            StartCoroutine(gameOverRoutine);
         }
 
     }
@@ -566,7 +566,7 @@ public class GameHandler : MonoBehaviour
             CancelInvoke();
             revive = false;
             SecondTryPanel.SetActive(false);
-            StartCoroutine(co);
+            StartCoroutine(gameOverRoutine);
         }
         else
         {
