@@ -43,7 +43,7 @@ public class GameHandler : MonoBehaviour
     public GameObject Character;
 
 
-    [Header("xaxa")]
+    [Header("Scene and ad vars")]
     private Scenes CurrentScene;
     private float FadeDuration;
     private AdTypes AdType;
