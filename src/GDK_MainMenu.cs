@@ -381,7 +381,6 @@ public class GDK_MainMenu : MonoBehaviour {
     {
         // Requires a GDK_StoreManager in the loaded scene. FindObjectOfType returns null when none
         // exists.
-        GDK_StoreManager temp = GameObject.FindObjectOfType<GDK_StoreManager>();
-        temp.OpenStore(false);
+        GameObject.FindObjectOfType<GDK_StoreManager>().OpenStore(false);
     }
 }
